@@ -1074,7 +1074,8 @@ namespace Client_GUI
 			// 
 			// serviceController1
 			// 
-			this.serviceController1.ServiceName = "syrerioWin";
+			if (System.Environment.OSVersion.Platform != System.PlatformID.Unix)
+				this.serviceController1.ServiceName = "syrerioWin";
 			// 
 			// notifyIcon1
 			// 
@@ -1621,7 +1622,7 @@ namespace Client_GUI
 		{
 			AppConfig oConfig = new AppConfig(Application.StartupPath + "\\config.xml");
 			oConfig.Load();
-			if (oConfig.IPDetectMethod == AppConfig.IPDetectMethodTypes.Standard)
+			if (oConfig.IPDetectMethod == AppConfig.IPDetectMethodTypes.STANDARD)
 			{
 				rdoDetectStandard.Checked = true;
 			}
@@ -1657,11 +1658,11 @@ namespace Client_GUI
 			oConfig.autoDNSRefreshDays = Int32.Parse(txtAutoRefreshDays.Text);
 			if (rdoDetectStandard.Checked == true)
 			{
-				oConfig.IPDetectMethod = AppConfig.IPDetectMethodTypes.Standard;
+				oConfig.IPDetectMethod = AppConfig.IPDetectMethodTypes.STANDARD;
 			}
 			else
 			{
-				oConfig.IPDetectMethod = AppConfig.IPDetectMethodTypes.WebDetect;
+				oConfig.IPDetectMethod = AppConfig.IPDetectMethodTypes.WEB;
 			}
 
 			oConfig.IPDetectRate = Int32.Parse(txtDetectRate.Text);
@@ -1750,6 +1751,8 @@ namespace Client_GUI
 
 		private void frmMain_Load(object sender, System.EventArgs e)
 		{
+			// Mono raises Load again when the tray code recreates the window; it has run already.
+			if (!tabControl1.TabPages.Contains(tbService)) return;
 			//udp
 			this.add_UDPServerEvents();
 			// Accounts are looked up in the application folder, and the trailing backslash lets
@@ -1758,7 +1761,7 @@ namespace Client_GUI
 			
 			//Services
 			tabControl1.TabPages.RemoveAt(5);
-			mnuNotify.MenuItems.RemoveAt(5);
+			mnuNotify.MenuItems.RemoveAt(7);
 			System.OperatingSystem osInfo = System.Environment.OSVersion;
 			Version version= osInfo.Version;
 			Console.WriteLine(osInfo.Platform.ToString());
@@ -1778,6 +1781,7 @@ namespace Client_GUI
 			tabControl1.SelectedIndex = 0;
 			lblIP.Text = "";
 			lblHostName.Text = "";
+			LoadBranding();
 			LoadActiveServicesStatus();
 
 		}
@@ -2174,7 +2178,7 @@ namespace Client_GUI
 
 		private void menuLogging_Click(object sender, System.EventArgs e)
 		{
-			this.tabControl1.SelectedIndex = 3;
+			this.tabControl1.SelectedIndex = 4;
 			RestoreWindow();
 		}
 

@@ -107,6 +107,7 @@ namespace Client_GUI
 
 		private void frmReport_Load(object sender, System.EventArgs e)
 		{
+			LoadBranding();
 		}
 	}
 }

@@ -265,11 +265,12 @@ namespace Client_GUI
 		{
 			string[] services;
 			
+			LoadBranding();
 			// Fill cboServices with the service definition files found in the startup folder
 			services = System.IO.Directory.GetFiles(Application.StartupPath+"\\","*.Svc");
 			for(int i=0;i<services.Length;i++)
 			{
-				cboServices.Items.Add(services[i].Substring(services[i].LastIndexOf("\\") + 1));
+				cboServices.Items.Add(System.IO.Path.GetFileName(services[i]));
 			}
 
 			// ServiceName must not be null, because Trim would throw.

@@ -1,0 +1,5 @@
+using System.Reflection;
+
+[assembly: AssemblyTitle("Dynamic DNS Client")]
+[assembly: AssemblyProduct("Dynamic DNS Client .NET Edition")]
+[assembly: AssemblyVersion("1.0.0.0")]
