@@ -239,7 +239,7 @@ namespace ClientTests
 		{
 			frmMain main = ShowMain();
 			string version = null;
-			WhenShown<frmAbout>(about => { version = Field<Label>(about, "lblAboutVersion").Text; Field<Button>(about, "btnOK").PerformClick(); });
+			WhenShown<frmAbout>(about => { version = about.Controls["lblSplashVersion"].Text; ((Button)about.Controls["btnOK"]).PerformClick(); });
 			Handler(main, "btnAbout_Click");
 			Assert.AreEqual("Version 1.0.0.0", version);
 			Assert.IsNull(OpenForm<frmAbout>());

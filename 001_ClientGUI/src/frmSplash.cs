@@ -6,11 +6,13 @@ using System.Windows.Forms;
 namespace Client_GUI
 {
 	/// <summary>
-	/// Shown after a successful trial check. Main fills lblDaysLeft before showing it.
+	/// The program's name and version, shown after a successful trial check with lblDaysLeft,
+	/// which Main fills, and as the About box.
 	/// </summary>
 	public class frmSplash : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.Label lblSplashTitle;
+		private System.Windows.Forms.Label lblSplashVersion;
 		public System.Windows.Forms.Label lblDaysLeft;
 		private System.Windows.Forms.Button btnOK;
 
@@ -25,6 +27,7 @@ namespace Client_GUI
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			lblSplashVersion.Text = "Version " + typeof(frmSplash).Assembly.GetName().Version;
 		}
 
 		/// <summary>
@@ -47,6 +50,7 @@ namespace Client_GUI
 		private void InitializeComponent()
 		{
 			this.lblSplashTitle = new System.Windows.Forms.Label();
+			this.lblSplashVersion = new System.Windows.Forms.Label();
 			this.lblDaysLeft = new System.Windows.Forms.Label();
 			this.btnOK = new System.Windows.Forms.Button();
 			this.SuspendLayout();
@@ -57,23 +61,29 @@ namespace Client_GUI
 			this.lblSplashTitle.TabIndex = 0;
 			this.lblSplashTitle.Text = "Dynamic DNS Client .NET Edition";
 			this.lblSplashTitle.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-			this.lblDaysLeft.Location = new System.Drawing.Point(8, 56);
+			this.lblSplashVersion.Location = new System.Drawing.Point(8, 48);
+			this.lblSplashVersion.Name = "lblSplashVersion";
+			this.lblSplashVersion.Size = new System.Drawing.Size(312, 16);
+			this.lblSplashVersion.TabIndex = 1;
+			this.lblSplashVersion.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			this.lblDaysLeft.Location = new System.Drawing.Point(8, 72);
 			this.lblDaysLeft.Name = "lblDaysLeft";
 			this.lblDaysLeft.Size = new System.Drawing.Size(312, 16);
-			this.lblDaysLeft.TabIndex = 1;
+			this.lblDaysLeft.TabIndex = 2;
 			this.lblDaysLeft.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			this.btnOK.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.btnOK.Location = new System.Drawing.Point(126, 88);
+			this.btnOK.Location = new System.Drawing.Point(126, 100);
 			this.btnOK.Name = "btnOK";
-			this.btnOK.TabIndex = 2;
+			this.btnOK.TabIndex = 3;
 			this.btnOK.Text = "OK";
 			this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
 			this.AcceptButton = this.btnOK;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.ClientSize = new System.Drawing.Size(328, 124);
+			this.ClientSize = new System.Drawing.Size(328, 136);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 																		  this.btnOK,
 																		  this.lblDaysLeft,
+																		  this.lblSplashVersion,
 																		  this.lblSplashTitle});
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
