@@ -48,11 +48,6 @@ namespace ClientTests
 			Assert.IsTrue(core.CheckForIPChange());
 			Assert.AreEqual(addresses[0].ToString(), core.CurrentIPAddress);
 			Assert.IsFalse(core.CheckForIPChange());
-
-			core.oAppConfig.LanIPList = addresses[0] + "," + core.oAppConfig.LanIPList;
-			Assert.IsFalse(core.CheckForIPChange());
-			Assert.AreEqual("", core.CurrentIPAddress);
-			StringAssert.Contains("Unable to detect an IP Address", Log());
 		}
 
 		[Test]

@@ -176,6 +176,7 @@ namespace ClientTests
 			Assert.IsTrue(WaitFor(() => main.oDW.oAppConfig.LanIPList == saved.LanIPList));
 			Assert.IsFalse(main.oDW.CheckForIPChange());
 			Assert.AreEqual("", main.oDW.CurrentIPAddress);
+			StringAssert.Contains("Unable to detect an IP Address", Log());
 		}
 
 		[Test]
