@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using NUnit.Framework;
 using syrerio;
@@ -101,7 +100,7 @@ namespace ClientTests
 			core.oRetryTimer_OnElapsed(null, null);
 			Assert.AreEqual("success", LoadAccount("home").status);
 			Assert.IsFalse(LoadAccount("home").failRetry);
-			Assert.IsFalse(((System.Timers.Timer)typeof(syrerioWin).GetField("oRetryTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(core)).Enabled);
+			Assert.IsFalse(Field<System.Timers.Timer>(core, "oRetryTimer").Enabled);
 		}
 
 		[Test]

@@ -54,7 +54,7 @@ namespace syrerio
 			XmlDocument oDoc = new XmlDocument();
 			oDoc.Load(_EventsFileName);
 
-			XmlNode oNode = oDoc.SelectSingleNode("/events/event[id='" + sID + "']");
+			XmlNode oNode = FindEvent(oDoc, sID);
 			if (oNode == null)
 			{
 				return false;
@@ -119,7 +119,7 @@ namespace syrerio
 			AddNode(oNode, "programFileName", ProgramFileName);
 			AddNode(oNode, "programArguments", ProgramArguments);
 
-			XmlNode oOld = oDoc.SelectSingleNode("/events/event[id='" + ID + "']");
+			XmlNode oOld = FindEvent(oDoc, ID);
 			if (oOld != null)
 			{
 				oDoc.DocumentElement.ReplaceChild(oNode, oOld);
@@ -129,6 +129,11 @@ namespace syrerio
 				oDoc.DocumentElement.AppendChild(oNode);
 			}
 			oDoc.Save(_EventsFileName);
+		}
+
+		private static XmlNode FindEvent(XmlDocument oDoc, string sID)
+		{
+			return oDoc.SelectSingleNode("/events/event[id='" + sID + "']");
 		}
 
 		private static void AddNode(XmlNode oParent, string sName, string sValue)
@@ -146,7 +151,7 @@ namespace syrerio
 			XmlDocument oDoc = new XmlDocument();
 			oDoc.Load(_EventsFileName);
 
-			XmlNode oNode = oDoc.SelectSingleNode("/events/event[id='" + sID + "']");
+			XmlNode oNode = FindEvent(oDoc, sID);
 			if (oNode == null)
 			{
 				return false;
