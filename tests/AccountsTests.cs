@@ -94,6 +94,21 @@ namespace ClientTests
 		}
 
 		[Test]
+		public void AnAccountWithQuotesInItsNameSavesItsChangedDefinitionAndDeletes()
+		{
+			string name = "Bob's \"home\"";
+			AddAccount(name, Servers.Password, "");
+			ServiceConfig account = LoadAccount(name);
+			Assert.AreEqual("Account " + name, account.description);
+			account.fileName = "Other.Svc";
+			Assert.IsTrue(account.Save());
+			Assert.AreEqual("Other.Svc", LoadAccount(name).fileName);
+			Assert.AreEqual(1, new ServiceConfigs(ConfigFile).Count);
+			Assert.IsTrue(account.Delete(name));
+			Assert.AreEqual(0, new ServiceConfigs(ConfigFile).Count);
+		}
+
+		[Test]
 		public void TheProvidersWebLinkOpensInTheBrowser()
 		{
 			string bin = Path.Combine(Path.GetTempPath(), "browser-" + Guid.NewGuid());

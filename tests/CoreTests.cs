@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using NUnit.Framework;
 using syrerio;
 using udp_easy_socket;
@@ -42,7 +43,7 @@ namespace ClientTests
 			{
 				others[i - 1] = addresses[i].ToString();
 			}
-			Prefs(c => c.LanIPList = others.Length > 0 ? String.Join(",", others) : "0.0.0.0");
+			Prefs(c => c.LanIPList = others.Length > 0 ? String.Join(",", others) : "");
 			StartCore();
 			Assert.IsTrue(core.CheckForIPChange());
 			Assert.AreEqual(addresses[0].ToString(), core.CurrentIPAddress);
@@ -101,6 +102,51 @@ namespace ClientTests
 			Assert.AreEqual("success", LoadAccount("home").status);
 			Assert.IsFalse(LoadAccount("home").failRetry);
 			Assert.IsFalse(Field<System.Timers.Timer>(core, "oRetryTimer").Enabled);
+		}
+
+		[Test]
+		public void PerAccountUpdatesWaitForAnAddressAndForcedOfflineKeepsDetectionOff()
+		{
+			UseWebDetection();
+			Prefs(c => c.autoDNSRefreshDays = 7);
+			AddAccount("home", Servers.Password, "");
+			StartCore();
+			core.RefreshDNS();
+			Assert.AreEqual("", LoadAccount("home").status);
+
+			Assert.IsTrue(core.CheckForIPChange());
+			core.Update(false, true, "home");
+			Assert.AreEqual("0.0.0.0", LoadAccount("home").lastIP);
+			Assert.IsFalse(Field<System.Timers.Timer>(core, "oIPTimer").Enabled);
+		}
+
+		/// <summary>Updates the account through a copy of the shipped definition with the given changes.</summary>
+		static ServiceConfig UpdateThrough(Func<string, string> change)
+		{
+			string definition = Path.Combine(Path.GetTempPath(), "svc-" + Guid.NewGuid() + ".Svc");
+			File.WriteAllText(definition, change(File.ReadAllText("HttpUpdate.Svc")));
+			new ServiceUpdate("home", definition, ConfigFile, "127.0.0.1").Update(true);
+			return LoadAccount("home");
+		}
+
+		[Test]
+		public void TheDefinitionsCommandsCutTheReplyAndItsPathTakesThePort()
+		{
+			AddAccount("home", Servers.Password, "");
+			const string references = "<references><reference><name>good</name><value>good </value></reference>" +
+				"<reference><name>nochg</name><value>nochg </value></reference>" +
+				"<reference><name>missing</name><value>zzz</value></reference></references></service>";
+			ServiceConfig reported = UpdateThrough(svc => Regex.Replace(svc, "<value>(good|nochg) %ip%</value>",
+				"$0<reportstart>after#$1</reportstart><reportend>bottom</reportend>").Replace("</service>", references));
+			Assert.AreEqual("success", reported.status);
+			Assert.AreEqual("127.0.0.1", reported.lastReport);
+
+			ServiceConfig unmarked = UpdateThrough(svc => svc.Replace("<valueSearchStart>top", "<valueSearchStart>missing").Replace("</service>", references));
+			Assert.AreEqual("failed", unmarked.status);
+			Assert.AreEqual("Unknown update failure: ERROR", unmarked.lastReport);
+
+			ServiceConfig hostOnly = UpdateThrough(svc => svc.Replace("http://localhost/nic/update", "http://localhost"));
+			Assert.AreEqual("Unknown update failure: Stand-in dynamic DNS provider", hostOnly.lastReport);
 		}
 
 		[Test]

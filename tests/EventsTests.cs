@@ -102,6 +102,37 @@ namespace ClientTests
 		}
 
 		[Test]
+		public void CancellingAFileBrowseKeepsTheEventsFiles()
+		{
+			frmEventEditor editor = new frmEventEditor();
+			editor.Show();
+			TextBox ftpFile = Field<TextBox>(editor, "txtEventFTPFile");
+			TextBox programFile = Field<TextBox>(editor, "txtEventProgramFile");
+			ftpFile.Text = "/tmp/ip.txt";
+			programFile.Text = "true";
+			Field<OpenFileDialog>(editor, "openFileDialog1").FileName = "stale";
+			Timer cancel = new Timer();
+			cancel.Interval = 100;
+			cancel.Tick += delegate
+			{
+				foreach (Form dialog in Application.OpenForms)
+				{
+					if (dialog.Visible && dialog.Text == "Text file for FTP")
+					{
+						dialog.Close();
+						break;
+					}
+				}
+			};
+			cancel.Start();
+			Handler(editor, "btnEventFTPFileBrowse_Click");
+			Handler(editor, "btnEventProgramFileBrowse_Click");
+			cancel.Stop();
+			Assert.AreEqual("/tmp/ip.txt", ftpFile.Text);
+			Assert.AreEqual("true", programFile.Text);
+		}
+
+		[Test]
 		public void AnIPChangeSendsTheEmailWithTheIP()
 		{
 			UseWebDetection();

@@ -135,7 +135,7 @@ namespace ClientTests
 			Assert.AreEqual("300", Field<TextBox>(main, "txtDetectRate").Text);
 
 			Field<RadioButton>(main, "rdoDetectWeb").Checked = true;
-			Field<TextBox>(main, "txtDetectRate").Text = "60";
+			Field<TextBox>(main, "txtDetectRate").Text = "";
 			Field<TextBox>(main, "txtFailedRetry").Text = "x";
 			Field<Button>(main, "btnFontcolor").BackColor = Color.Yellow;
 			Field<Button>(main, "btnPrefSave").PerformClick();
@@ -143,6 +143,7 @@ namespace ClientTests
 			AppConfig saved = new AppConfig(ConfigFile);
 			saved.Load();
 			Assert.AreEqual(AppConfig.IPDetectMethodTypes.WEB, saved.IPDetectMethod);
+			Assert.AreEqual(300, saved.IPDetectRate);
 			Assert.AreEqual(120, saved.FailedRetryRate);
 			Assert.AreEqual(Color.Yellow.ToArgb().ToString(), saved.FontColor);
 			Assert.IsTrue(WaitFor(() => main.oDW.oAppConfig.IPDetectMethod == AppConfig.IPDetectMethodTypes.WEB));

@@ -785,8 +785,9 @@ namespace Client_GUI
 			this.openFileDialog1.DereferenceLinks = true;
 			this.openFileDialog1.Multiselect = false;
 			this.openFileDialog1.Title = "Text file for FTP";
-			this.openFileDialog1.ShowDialog();
-			this.txtEventFTPFile.Text = this.openFileDialog1.FileName;
+			// The file is taken only on OK, so Cancel leaves the current file unchanged.
+			if (this.openFileDialog1.ShowDialog() == DialogResult.OK)
+				this.txtEventFTPFile.Text = this.openFileDialog1.FileName;
 		}
 
 		private void btnEventProgramFileBrowse_Click(object sender, System.EventArgs e)
@@ -795,8 +796,8 @@ namespace Client_GUI
 			this.openFileDialog1.DereferenceLinks = true;
 			this.openFileDialog1.Multiselect = false;
 			this.openFileDialog1.Title = "Text file for FTP";
-			this.openFileDialog1.ShowDialog();
-			this.txtEventProgramFile.Text = this.openFileDialog1.FileName;
+			if (this.openFileDialog1.ShowDialog() == DialogResult.OK)
+				this.txtEventProgramFile.Text = this.openFileDialog1.FileName;
 		}
 
 		/// <summary>

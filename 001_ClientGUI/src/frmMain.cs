@@ -1649,8 +1649,8 @@ namespace Client_GUI
 		{
 			AppConfig oConfig = new AppConfig(Application.StartupPath + "\\config.xml");
 			oConfig.Load();
-			// Non-numeric entries are replaced before parsing: auto-refresh days become 0, font
-			// size 12 and failed retry 120. The form shows the replacement value.
+			// Non-numeric entries are replaced before parsing: auto-refresh days become 0, detect
+			// rate 300, font size 12 and failed retry 120. The form shows the replacement value.
 			if (syrerioWin.IsNumeric(txtAutoRefreshDays.Text) == false)
 			{
 				txtAutoRefreshDays.Text = "0";
@@ -1665,6 +1665,10 @@ namespace Client_GUI
 				oConfig.IPDetectMethod = AppConfig.IPDetectMethodTypes.WEB;
 			}
 
+			if (syrerioWin.IsNumeric(txtDetectRate.Text) == false)
+			{
+				txtDetectRate.Text = "300";
+			}
 			oConfig.IPDetectRate = Int32.Parse(txtDetectRate.Text);
 			oConfig.OfflineIP = txtOfflineIP.Text;
 			oConfig.WebDetectURL = txtWebDetectURL.Text;
@@ -2184,7 +2188,7 @@ namespace Client_GUI
 
 		private void menuService_Click(object sender, System.EventArgs e)
 		{
-			this.tabControl1.SelectedIndex = 4;
+			this.tabControl1.SelectedIndex = 5;
 			RestoreWindow();
 		}
 
@@ -2203,14 +2207,14 @@ namespace Client_GUI
 
 		private void btnFontcolor_Click(object sender, System.EventArgs e)
 		{
-			colorDialog1.ShowDialog();
-			btnFontcolor.BackColor = colorDialog1.Color;
+			if (colorDialog1.ShowDialog() == DialogResult.OK)
+				btnFontcolor.BackColor = colorDialog1.Color;
 		}
 
 		private void btnBackgroundColor_Click(object sender, System.EventArgs e)
 		{
-			colorDialog1.ShowDialog();
-			btnBackgroundColor.BackColor = colorDialog1.Color;
+			if (colorDialog1.ShowDialog() == DialogResult.OK)
+				btnBackgroundColor.BackColor = colorDialog1.Color;
 		}
 
 		private void btnImageBrowse_Click(object sender, System.EventArgs e)

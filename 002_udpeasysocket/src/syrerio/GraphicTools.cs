@@ -31,6 +31,7 @@ namespace syrerio
 				Graphics gBackground = Graphics.FromImage(background);
 				SolidBrush bgBrush = new SolidBrush(bgColor);
 				gBackground.FillRectangle(bgBrush, 0, 0, width, height);
+				bgBrush.Dispose();
 				if (imageFile != null)
 				{
 					Image logo = new Bitmap(imageFile);
@@ -64,6 +65,9 @@ namespace syrerio
 				f.Alignment = StringAlignment.Near;
 				SolidBrush branding = new SolidBrush(textColor);
 				gBackground.DrawString(computerName + System.Environment.NewLine + IPAddress, fnt, branding, new PointF(fLeft, fTop), f);
+				branding.Dispose();
+				f.Dispose();
+				fnt.Dispose();
 				
 				//save the wallpaper in a file 
 				string exePath = System.Reflection.Assembly.GetExecutingAssembly().Location;

@@ -95,6 +95,8 @@ namespace syrerio
                 if (ex.Response != null)
                 {
                     retVal = ((int)((HttpWebResponse)ex.Response).StatusCode).ToString();
+                    // Closed like a success response, so its connection is free for later requests.
+                    ex.Response.Close();
                 }
                 else
                 {

@@ -77,9 +77,7 @@ namespace syrerio
 
 				this.name = sName;
 
-				// The name is placed directly inside the XPath quotes, so a name containing an
-				// apostrophe breaks the query, and the method returns false.
-				XmlNode xn = XmlDoc.SelectSingleNode("/config/services/service[name='" + name + "']");
+				XmlNode xn = XmlDoc.SelectSingleNode(ServiceXPath(name));
 
 				if(xn == null)
 				{
@@ -124,10 +122,8 @@ namespace syrerio
 				}
 
 				xnValue = xn.SelectSingleNode("lastupdate");
-				// The text is parsed with the current culture, the same culture that
-				// lastUpdate.ToString() used in Save. A file written under another culture may not
-				// parse.
-				if(xnValue != null) lastUpdate = DateTime.Parse(xnValue.InnerText);
+				// The text is parsed with the invariant culture that Save writes it in.
+				if(xnValue != null) lastUpdate = DateTime.Parse(xnValue.InnerText, System.Globalization.CultureInfo.InvariantCulture);
 
 				xnValue = xn.SelectSingleNode("lastip");
 				if(xnValue != null) lastIP = xnValue.InnerText;
@@ -144,8 +140,8 @@ namespace syrerio
 				// get attributes for service
 				XmlNodeList attributeNodes;
 
-				// Attributes are appended and the list is never cleared, so calling Load twice on
-				// one object duplicates every attribute.
+				// The list is refilled, so calling Load again does not duplicate attributes.
+				Attributes = new _Attributes();
 				attributeNodes = xn.SelectNodes("attributes/attribute");
         
 				for(int i = 0; i <= attributeNodes.Count - 1; i++)
@@ -179,7 +175,7 @@ namespace syrerio
 				XmlDocument XmlDoc = new XmlDocument();
 				XmlDoc.Load(_ConfigFileName);
 
-				XmlNode xn = XmlDoc.SelectSingleNode("/config/services/service[name='" + sName + "']");
+				XmlNode xn = XmlDoc.SelectSingleNode(ServiceXPath(sName));
 
 				if(xn == null)
 				{
@@ -199,6 +195,13 @@ namespace syrerio
 				return false;
 			} 
 		} // end Delete
+
+		// The XPath of the service with this name. The name goes in as a string literal, with
+		// each apostrophe joined in by concat, so no name can change the query.
+		private static string ServiceXPath(string sName)
+		{
+			return "/config/services/service[name=concat('" + sName.Replace("'", "', \"'\", '") + "', '')]";
+		}
 
 		/// <summary>
 		/// Throws if the file is missing. Otherwise updates the existing service with the same
@@ -222,7 +225,7 @@ namespace syrerio
 
 				// Matching is by name, so renaming a loaded service and saving it adds a new entry
 				// and leaves the old one in the file.
-				xn = XmlDoc.SelectSingleNode("/config/services/service[name='" + name + "']");
+				xn = XmlDoc.SelectSingleNode(ServiceXPath(name));
 				if (xn == null)
 				{
 					xn2 = XmlDoc.CreateNode(XmlNodeType.Element, "service", null);
@@ -265,7 +268,7 @@ namespace syrerio
 					xn.AppendChild(xn2);
 
 					xn2 = XmlDoc.CreateNode(XmlNodeType.Element, "lastupdate", null);
-					xn2.InnerText = lastUpdate.ToString();
+					xn2.InnerText = lastUpdate.ToString(System.Globalization.CultureInfo.InvariantCulture);
 					xn.AppendChild(xn2);
 
 					xn2 = XmlDoc.CreateNode(XmlNodeType.Element, "lastip", null);
@@ -292,9 +295,9 @@ namespace syrerio
 				else
 				{
 					// Every child element selected here must already exist. A missing one throws,
-					// so nothing is saved and the method returns false. The filename element is
-					// never rewritten for an existing entry.
+					// so nothing is saved and the method returns false.
 					xn.SelectSingleNode("name").InnerText = name;
+					xn.SelectSingleNode("filename").InnerText = fileName;
 					xn.SelectSingleNode("description").InnerText = description;
 					xn.SelectSingleNode("active").InnerText = active.ToString();
 					xn.SelectSingleNode("status").InnerText = status;
@@ -303,7 +306,7 @@ namespace syrerio
 					Crypto objCrypto = new Crypto();
 					xn.SelectSingleNode("password").InnerText = objCrypto.EncryptData(encryptionKey(), password);
 					
-					xn.SelectSingleNode("lastupdate").InnerText = lastUpdate.ToString();
+					xn.SelectSingleNode("lastupdate").InnerText = lastUpdate.ToString(System.Globalization.CultureInfo.InvariantCulture);
 					xn.SelectSingleNode("lastip").InnerText = lastIP;
 					xn.SelectSingleNode("updateAtIpChange").InnerText = updateAtIPChange.ToString();
 					xn.SelectSingleNode("lastreport").InnerText = lastReport;
@@ -477,11 +480,9 @@ namespace syrerio
 					// basic config
 					sName = svcNodes[i].SelectSingleNode("name").InnerText;
 
-					// The result of Load is ignored, so a service that fails to load is still
-					// added with only its name set.
-					service.Load(sName);
-
-					this.Add(service);
+					// A service that fails to load is left out rather than added half filled.
+					if(service.Load(sName))
+						this.Add(service);
 				}
 			}
 			catch(System.Exception e)

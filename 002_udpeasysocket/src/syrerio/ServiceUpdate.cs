@@ -71,6 +71,9 @@ namespace syrerio
             string sURL = oServiceDef.ServicePath; 
             if (!sURL.ToLower().StartsWith("http://") && !sURL.ToLower().StartsWith("https://"))
                 sURL = "http://" + sURL;
+            // A path of only a host gets its "/", so the port goes in before it.
+            if (sURL.IndexOf("/",8) < 0)
+                sURL += "/";
             if (oServiceDef.ServicePort.Trim() != "" && oServiceDef.ServicePort.Trim() != "80")
                 sURL = sURL.Substring(0,sURL.IndexOf("/",8)) + ":" + oServiceDef.ServicePort + sURL.Substring(sURL.IndexOf("/",8));
 
@@ -104,14 +107,15 @@ namespace syrerio
             
             // issue update
             oServiceConfig.failRetry = false;
-            // failRetry was cleared just above, so it ends true only from a matching "retry"
-            // failure or an unknown failure.
+            Report = null;
+            // failRetry and Report were cleared just above, so failRetry ends true only from a
+            // matching "retry" failure or an unknown failure.
             string sInfo = syrerio.NetworkServices.GetWebPage(sURL, oServiceConfig.username, oServiceConfig.password);
             string sResult;
-            // An empty reply becomes "ERROR", which is matched like any other result and otherwise
-            // ends as an unknown failure.
+            // An empty reply, or one without the result section, becomes "ERROR", which is matched
+            // like any other result and otherwise ends as an unknown failure.
             if (sInfo.Length > 0)
-                sResult = this.GetSection(sInfo, oServiceDef.ResultsSearchStart, oServiceDef.ResultsSearchEnd);
+                sResult = this.GetSection(sInfo, oServiceDef.ResultsSearchStart, oServiceDef.ResultsSearchEnd) ?? "ERROR";
             else
                 sResult = "ERROR";
                 
@@ -245,7 +249,7 @@ namespace syrerio
                 section = sec.ToLower().Trim();
                 string relationship = "";
                 if (section.IndexOf("#")>0)
-                    relationship = section.Substring(0, section.IndexOf("#") - 1);
+                    relationship = section.Substring(0, section.IndexOf("#"));
                 string subsection = "";
                 // reference only 
                 if (relationship == "")
@@ -305,7 +309,7 @@ namespace syrerio
                 }
                 if (subsection == "endofrow")
                 {
-                    offset = sData.IndexOf(Environment.NewLine);
+                    offset = sData.IndexOf(Environment.NewLine, offset);
                     if (offset < 0)
                         offset = sData.Length;
                 }
@@ -323,7 +327,7 @@ namespace syrerio
                     if (relationship == "after")
                     {
                         offset = sData.ToLower().IndexOf(curRef.value,offset) + curRef.value.Length;
-                        if (offset == curRef.value.Length)
+                        if (offset == curRef.value.Length - 1)
                             offset = sData.Length;
                     }                        
                     else 
@@ -362,7 +366,7 @@ namespace syrerio
                 {
                     curOffset = sData.IndexOf(Environment.NewLine, curOffset);
                     if (curOffset == -1) break;
-                    curOffset++;
+                    curOffset += Environment.NewLine.Length;
                 }
                 if (curOffset == -1)
                     return sData.Length;
@@ -381,7 +385,7 @@ namespace syrerio
                 if (curOffset == -1)
                     return curOffset;
                 else
-                    return curOffset+2;
+                    return curOffset + 1 + Environment.NewLine.Length;
             }
 
         }

@@ -22,10 +22,13 @@ namespace syrerio
 			string sLoc = Assembly.GetExecutingAssembly().Location;
 			sLoc = sLoc.Substring(0,sLoc.LastIndexOf("\\")+1);
 			msg = DateTime.Now.ToString() + " - " + msg;
-			StreamWriter outf = new StreamWriter(sLoc + @"log.txt",true);
-			outf.WriteLine(msg);
-			outf.Flush();
-			outf.Close();
+			// The writer is closed even when writing fails.
+			using (StreamWriter outf = new StreamWriter(sLoc + @"log.txt",true))
+			{
+				outf.WriteLine(msg);
+				outf.Flush();
+				outf.Close();
+			}
 		}
 		public static string ReadLog()
 		{

@@ -361,8 +361,8 @@ namespace syrerio
 			string LanIPList = oAppConfig.LanIPList;
 
 			// Each entry must parse as an IP address, because IPAddress.Parse below throws on
-			// anything else.
-			ArrayList oLanIPList = new ArrayList(LanIPList.Split(','));
+			// anything else. An empty list gives no entries.
+			ArrayList oLanIPList = new ArrayList(LanIPList.Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries));
 
 			ArrayList ipList = new ArrayList();
 			ipList.Clear();
@@ -597,6 +597,10 @@ namespace syrerio
 			ArrayList successList = new ArrayList();
 			ArrayList failedList = new ArrayList();
 
+			// With no detected address nothing is sent, and the timers are left as they were.
+			if (CurrentIPAddress.Trim().Equals(""))
+				return;
+
 			// At this point we don't need to check for an ip change, all we are doing is seeing if we
 			// are supposed to be online, we make sure the ip timer (checking for ip changes) is turned off
 			oIPTimer.Enabled=false;
@@ -652,8 +656,9 @@ namespace syrerio
 
 			}
 
-			// A forced offline request also re-enables the IP timer.
-			if (GoOnline == true || ForceUpdate == true)
+			// After going offline the IP timer stays disabled until a later online update enables
+			// it, as for all services.
+			if (GoOnline == true)
 			{
 				// *****************************************************************************
 				// We restart our ip timer checker
@@ -780,7 +785,7 @@ namespace syrerio
 			Console.WriteLine("Client UDP MSG :" + data);
 
 			// Back compatibility for older gui
-			if (SplitData.Length < 3)
+			if (SplitData.Length < 4)
 			{
 				Console.WriteLine("Invalid UDP Packet found");
 				return;
