@@ -111,23 +111,11 @@ namespace ClientTests
 			ftpFile.Text = "/tmp/ip.txt";
 			programFile.Text = "true";
 			Field<OpenFileDialog>(editor, "openFileDialog1").FileName = "stale";
-			Timer cancel = new Timer();
-			cancel.Interval = 100;
-			cancel.Tick += delegate
+			foreach (string browse in new string[] { "btnEventFTPFileBrowse_Click", "btnEventProgramFileBrowse_Click" })
 			{
-				foreach (Form dialog in Application.OpenForms)
-				{
-					if (dialog.Visible && dialog.Text == "Text file for FTP")
-					{
-						dialog.Close();
-						break;
-					}
-				}
-			};
-			cancel.Start();
-			Handler(editor, "btnEventFTPFileBrowse_Click");
-			Handler(editor, "btnEventProgramFileBrowse_Click");
-			cancel.Stop();
+				WhenShown<Form>(dialog => dialog.Close(), dialog => dialog.Text == "Text file for FTP");
+				Handler(editor, browse);
+			}
 			Assert.AreEqual("/tmp/ip.txt", ftpFile.Text);
 			Assert.AreEqual("true", programFile.Text);
 		}

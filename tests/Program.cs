@@ -223,11 +223,11 @@ namespace ClientTests
 			return condition();
 		}
 
-		protected static T OpenForm<T>() where T : Form
+		protected static T OpenForm<T>(Func<T, bool> match = null) where T : Form
 		{
 			foreach (Form form in Application.OpenForms)
 			{
-				if (form is T && form.Visible)
+				if (form is T && form.Visible && (match == null || match((T)form)))
 				{
 					return (T)form;
 				}
@@ -236,16 +236,16 @@ namespace ClientTests
 		}
 
 		/// <summary>
-		/// Acts on the next form of type T once it is shown, from inside the modal loop of the
-		/// ShowDialog call that the test makes next.
+		/// Acts on the next form of type T (that match accepts, if given) once it is shown, from
+		/// inside the modal loop of the ShowDialog call that the test makes next.
 		/// </summary>
-		protected static void WhenShown<T>(Action<T> act) where T : Form
+		protected static void WhenShown<T>(Action<T> act, Func<T, bool> match = null) where T : Form
 		{
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timer.Interval = 100;
 			timer.Tick += delegate
 			{
-				T form = OpenForm<T>();
+				T form = OpenForm<T>(match);
 				if (form != null)
 				{
 					timer.Stop();
