@@ -111,7 +111,7 @@ namespace ClientTests
 			Environment.CurrentDirectory = Dir;
 			foreach (string name in new string[] { "config.xml", "events.xml" })
 			{
-				File.Copy(Path.Combine(Servers.Root, "001_ClientGUI/src/" + name), Path.Combine(Dir, name), true);
+				File.Copy(Path.Combine(Servers.Root, "Client_GUI/" + name), Path.Combine(Dir, name), true);
 			}
 			File.Delete("log.txt");
 			File.Delete("background.bmp");
