@@ -596,22 +596,22 @@ namespace Client_GUI
 		{
 			// A null Tag means EditEvent was never called, so saving creates a new event with a
 			// fresh GUID. The events file is in the executable's folder.
-			syrerio.Event e2 = new syrerio.Event(Application.StartupPath + @"\events.xml");
+			syrerio.Event objEvent = new syrerio.Event(Application.StartupPath + @"\events.xml");
 
 			// See if the event ID is null
 			if (this.Tag != null)
 			{
 				// Save the information using the ID that was in the control's tag
-				e2.ID = this.Tag.ToString();
+				objEvent.ID = this.Tag.ToString();
 			}
 			else
 			{
 				// Must be a new event
-				e2.ID = System.Guid.NewGuid().ToString();
+				objEvent.ID = System.Guid.NewGuid().ToString();
 			}
 			
 			// Set stuff
-			e2.Enabled = this.chkEventEnabled.Checked;
+			objEvent.Enabled = this.chkEventEnabled.Checked;
 
 			// Determine update type
 			switch(this.cboEventType.SelectedIndex)
@@ -620,13 +620,13 @@ namespace Client_GUI
 				// Error, 2 On IP Change. With nothing selected the index is -1, and the event is
 				// saved as OnIPChange.
 				case 0 :
-					e2.EventType = syrerio.Event.EventTypeEnum.OnUpdate;
+					objEvent.EventType = syrerio.Event.EventTypeEnum.OnUpdate;
 					break;
 				case 1 :
-					e2.EventType = syrerio.Event.EventTypeEnum.OnErrorUpdate;
+					objEvent.EventType = syrerio.Event.EventTypeEnum.OnErrorUpdate;
 					break;
 				default :
-					e2.EventType = syrerio.Event.EventTypeEnum.OnIPChange;
+					objEvent.EventType = syrerio.Event.EventTypeEnum.OnIPChange;
 					break;
 			}
 
@@ -634,45 +634,45 @@ namespace Client_GUI
 			if (this.tbEventsControl.SelectedIndex == 0)
 			{
 				// Must be the email tool
-				e2.EventAction = syrerio.Event.EventActionEnum.email;
+				objEvent.EventAction = syrerio.Event.EventActionEnum.email;
 
 				// Save the email fields
-				e2.SMTPServer = "futureuse";
-				e2.SMTPUsername = "futureuse";
-				e2.SMTPPassword = "futureuse";
-				e2.EmailAddressFrom = this.txtEventEmailFrom.Text;
-				e2.EmailAddressTo = this.txtEventEmailTo.Text;
-				e2.EmailSubject = this.txtEventEmailSubject.Text;
-				e2.EmailBody = this.txtEventEmailBody.Text;
-				e2.SMTPServer = this.txtSMTPServer.Text;
-				e2.SMTPUsername = this.txtSMTPUserName.Text;
-				e2.SMTPPassword = this.txtSMTPPassword.Text;
+				objEvent.SMTPServer = "futureuse";
+				objEvent.SMTPUsername = "futureuse";
+				objEvent.SMTPPassword = "futureuse";
+				objEvent.EmailAddressFrom = this.txtEventEmailFrom.Text;
+				objEvent.EmailAddressTo = this.txtEventEmailTo.Text;
+				objEvent.EmailSubject = this.txtEventEmailSubject.Text;
+				objEvent.EmailBody = this.txtEventEmailBody.Text;
+				objEvent.SMTPServer = this.txtSMTPServer.Text;
+				objEvent.SMTPUsername = this.txtSMTPUserName.Text;
+				objEvent.SMTPPassword = this.txtSMTPPassword.Text;
 			}
 			else if (this.tbEventsControl.SelectedIndex == 1)
 			{
 				// Must be the ftp tool
-				e2.EventAction = syrerio.Event.EventActionEnum.ftp;
+				objEvent.EventAction = syrerio.Event.EventActionEnum.ftp;
 
 				// Save the ftp fields
-				e2.FTPServer = this.txtEventFTPServer.Text;
-				e2.FTPUsername = this.txtEventFTPUsername.Text;
-				e2.FTPPassword = this.txtEventFTPPassword.Text;
-				e2.FTPFileName = this.txtEventFTPFile.Text;
-				e2.FTPRemoteFileName = this.txtEventFTPRemoteFile.Text;
+				objEvent.FTPServer = this.txtEventFTPServer.Text;
+				objEvent.FTPUsername = this.txtEventFTPUsername.Text;
+				objEvent.FTPPassword = this.txtEventFTPPassword.Text;
+				objEvent.FTPFileName = this.txtEventFTPFile.Text;
+				objEvent.FTPRemoteFileName = this.txtEventFTPRemoteFile.Text;
 			}
 			else if (this.tbEventsControl.SelectedIndex == 2)
 			{
 				// Tab indexes follow the order in which tbEventsControl's pages were added: 0
-				// Email, 1 FTP, 2 Run Program. Only the fields on the selected tab are set on e2.
-				e2.EventAction = syrerio.Event.EventActionEnum.program;
+				// Email, 1 FTP, 2 Run Program. Only the fields on the selected tab are set on objEvent.
+				objEvent.EventAction = syrerio.Event.EventActionEnum.program;
 
 				// Save the program fields
-				e2.ProgramFileName = this.txtEventProgramFile.Text;
-				e2.ProgramArguments = this.txtEventProgramArguments.Text;
+				objEvent.ProgramFileName = this.txtEventProgramFile.Text;
+				objEvent.ProgramArguments = this.txtEventProgramArguments.Text;
 			}
 			
 			// Save the event
-			e2.Save();
+			objEvent.Save();
 
 			// Close the form
 			this.Close();

@@ -1848,13 +1848,13 @@ namespace Client_GUI
 
 		private void btnDelete_Click(object sender, System.EventArgs e)
 		{
-			string sSelectedFile;
+			string sServiceName;
 			if (lstAccounts.SelectedItems.Count > 0) 
 			{
-				sSelectedFile = lstAccounts.SelectedItems[0].Tag.ToString();
+				sServiceName = lstAccounts.SelectedItems[0].Tag.ToString();
 				syrerio.ServiceConfig oConfig = new ServiceConfig(Application.StartupPath + "\\config.xml");
 				// The list is refreshed only when Delete reports success.
-				if (oConfig.Delete(sSelectedFile) == true)
+				if (oConfig.Delete(sServiceName) == true)
 				{
 					LoadAccounts();			
 				}

@@ -144,7 +144,7 @@ namespace Client_GUI
 			this.cboServices.Size = new System.Drawing.Size(216, 21);
 			this.cboServices.TabIndex = 2;
 			this.toolTip1.SetToolTip(this.cboServices, "Select the service you wish to configure.");
-			this.cboServices.SelectedIndexChanged += new System.EventHandler(this.cboSerivces_SelectedIndexChanged);
+			this.cboServices.SelectedIndexChanged += new System.EventHandler(this.cboServices_SelectedIndexChanged);
 			this.lblServiceConfigDesc.Location = new System.Drawing.Point(8, 40);
 			this.lblServiceConfigDesc.Name = "lblServiceConfigDesc";
 			this.lblServiceConfigDesc.Size = new System.Drawing.Size(64, 16);
@@ -371,7 +371,7 @@ namespace Client_GUI
 			}			
 		}
 
-		private void cboSerivces_SelectedIndexChanged(object sender, System.EventArgs e)
+		private void cboServices_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			ReloadProperties(EditModeOn);						
 		}
