@@ -1614,7 +1614,7 @@ namespace Client_GUI
 			}
 			catch (Exception ex)
 			{
-				lblServiceStatus.Text = ex.Message.ToString();
+				lblServiceStatus.Text = ex.Message;
 			}
 		}
 		
@@ -1706,8 +1706,7 @@ namespace Client_GUI
 			{
 				// Accounts are read straight from config.xml. The description is shown and the
 				// name is kept in Tag as the key for edit and delete.
-				System.Xml.XmlNode node = nodeList[i].SelectSingleNode("" +
-					"description");
+				System.Xml.XmlNode node = nodeList[i].SelectSingleNode("description");
 				ListViewItem item = new ListViewItem();
 				item.SubItems[0].Text = node.InnerText;
 				node = nodeList[i].SelectSingleNode("active");
@@ -1872,7 +1871,7 @@ namespace Client_GUI
             }
 			catch (Exception ex)
 			{
-				lblServiceStatus.Text = ex.Message.ToString();
+				lblServiceStatus.Text = ex.Message;
 			}
 		
 		}
@@ -1886,7 +1885,7 @@ namespace Client_GUI
 			}
 			catch (Exception ex)
 			{
-				lblServiceStatus.Text = ex.Message.ToString();
+				lblServiceStatus.Text = ex.Message;
 			}
 		
 		}
@@ -1935,7 +1934,6 @@ namespace Client_GUI
 		}
 		private void server_data_arrival(Socket_Server s, EventArgs_ReceiveDataSocketUDP e)
 		{
-			IPEndPoint originatingEndPoint  = (IPEndPoint) e.remote_host_EndPoint;
 			string strMsg = System.Text.Encoding.Default.GetString(e.buffer,0,e.buffer_size);
 			string[] param = strMsg.Split('~');
 			Console.WriteLine("server UDP MSG :" + strMsg);

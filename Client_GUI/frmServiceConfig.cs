@@ -418,7 +418,6 @@ namespace Client_GUI
 				} else 
 				{
 					// Fetch existing attribute (if configured) OR create a new blank one
-					_Attrib = new syrerio._Attribute();
 					_Attrib = _Svc.Attributes.FindByName(lstServiceConfig.Items[i].Text);
 
 

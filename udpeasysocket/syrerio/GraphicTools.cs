@@ -53,8 +53,7 @@ namespace syrerio
 				}
 
 				Font fnt = new Font("arial", fontSize, FontStyle.Bold);
-				SizeF MessageSize = new SizeF();
-				MessageSize = gBackground.MeasureString(computerName + System.Environment.NewLine + IPAddress, fnt);
+				SizeF MessageSize = gBackground.MeasureString(computerName + System.Environment.NewLine + IPAddress, fnt);
 
 				// This anchors the two-line text block to the bottom-right corner with a 30 px
 				// margin. For example, 1080 - 30 - 50 = 1000 for a 50 px tall block.

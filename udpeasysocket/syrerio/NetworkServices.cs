@@ -102,7 +102,7 @@ namespace syrerio
                 {
                     Utils.WriteLog("Network error accessing: " + URL);
                     Utils.WriteLog("---error message: " + ex.Message);
-                    retVal = ex.StackTrace.ToString();
+                    retVal = ex.StackTrace;
                 }
                 Console.WriteLine(retVal);
                 return retVal;

@@ -194,24 +194,24 @@ namespace syrerio
                 // shortcut to ip
                 if (m.Value.ToLower() == "%ip%")
                 {
-                    sRes = sRes.Replace(m.Value.ToString(), UpdateIP);
+                    sRes = sRes.Replace(m.Value, UpdateIP);
                 }
                 // shortcut to username
                 else if (m.Value.ToLower() == "%username%")
                 {
-                    sRes = sRes.Replace(m.Value.ToString(), HttpUtility.UrlEncode(oServiceConfig.username));
+                    sRes = sRes.Replace(m.Value, HttpUtility.UrlEncode(oServiceConfig.username));
                 }
                 // shortcut to password
                 else if (m.Value.ToLower() == "%password%")
                 {
-                    sRes = sRes.Replace(m.Value.ToString(), HttpUtility.UrlEncode(oServiceConfig.password));
+                    sRes = sRes.Replace(m.Value, HttpUtility.UrlEncode(oServiceConfig.password));
                 }
                 // lookup attributes for value
                 else 
                 {
                     // Strips the percent signs, so %host% looks up the attribute host.
                     _Attribute curAttr = oServiceConfig.Attributes.FindByName(m.Value.Substring(1,m.Value.Length-2));
-                    sRes = sRes.Replace(m.Value.ToString(), HttpUtility.UrlEncode(curAttr.value));
+                    sRes = sRes.Replace(m.Value, HttpUtility.UrlEncode(curAttr.value));
                 }
             } 
 
@@ -315,8 +315,7 @@ namespace syrerio
                 }
 
                 // lookup section definitions
-                _Reference curRef = new _Reference();
-                curRef = oServiceDef.References.FindByName(subsection);
+                _Reference curRef = oServiceDef.References.FindByName(subsection);
                 // A reference name jumps to its text in the lowercased reply. "after" searches
                 // from the current offset and lands past the text; otherwise the search starts at
                 // the top and a miss gives the data length.

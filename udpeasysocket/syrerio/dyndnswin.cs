@@ -774,7 +774,6 @@ namespace syrerio
 
 		private void server_data_arrival (udp_easy_socket.Socket_Server s, udp_easy_socket.EventArgs_ReceiveDataSocketUDP e)
 		{
-			System.Net.IPEndPoint remote_endpoint = (System.Net.IPEndPoint) e.remote_host_EndPoint;
 			// Only buffer_size bytes are decoded, using the system default code page.
 			string data = System.Text.Encoding.Default.GetString(e.buffer,0,e.buffer_size);
 			
