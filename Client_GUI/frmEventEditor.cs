@@ -663,7 +663,8 @@ namespace Client_GUI
 			else if (this.tbEventsControl.SelectedIndex == 2)
 			{
 				// Tab indexes follow the order in which tbEventsControl's pages were added: 0
-				// Email, 1 FTP, 2 Run Program. Only the fields on the selected tab are set on objEvent.
+				// Email, 1 FTP, 2 Run Program. Only the fields on the selected tab are set on
+				// objEvent.
 				objEvent.EventAction = syrerio.Event.EventActionEnum.program;
 
 				// Save the program fields

@@ -27,7 +27,6 @@ namespace syrerio
 			{
 				outf.WriteLine(msg);
 				outf.Flush();
-				outf.Close();
 			}
 		}
 		public static string ReadLog()
